@@ -63,6 +63,7 @@ public class BlockManager : Singleton<BlockManager> {
         // [1] throws.
         arrow.transform.position = new Vector3(_blockList[1].transform.position.x, _blockList[1].transform.position.y  + 0.8f);
         _blockList[1].transform.GetChild(0).GetComponent<Animator>().CrossFade(scaleState, 0);
+        EventManager.Instance.AddListener<JumpInBlockEvent>(DecreaseTimeAlive);
     }
     public void DecreaseTimeAlive(JumpInBlockEvent _event) {
 

@@ -1,0 +1,6 @@
+/// <summary>
+/// Base of every event queued through EventManager.
+/// </summary>
+public class GEvent
+{
+}

@@ -1,0 +1,9 @@
+using UnityEngine.SceneManagement;
+
+public class SceneController : Singleton<SceneController>
+{
+    public void GoToScene(string name)
+    {
+        SceneManager.LoadScene(name);
+    }
+}
