@@ -201,12 +201,23 @@ public class Session
                 if (block.GetComponent<SwapTypeSystem>() != null) text += " swapping";
                 if (block.isHasChangeInput) text += " rune";
                 if (block.isHasWizard) text += " boss";
-                if (block.isHasRotate2 || block.isHasRotate3) text += " rotating";
+                if (block.isHasRotate2 || block.isHasRotate3) text += " rotating" + (HazardOnTop(root) ? " (hazard on top)" : " (top clear)");
             }
             if (coins.Exists(c => Math.Abs(c.transform.position.x - root.transform.position.x) < 0.1f)) text += " coin";
             row.Add((i == 0 ? "here: " : i == 1 ? "next: " : "") + text);
         }
         s.AppendLine("bubbles: " + string.Join(" | ", row));
+    }
+
+    /// <summary>Whether a turning hazard is where the pig stands on this bubble.</summary>
+    static bool HazardOnTop(GameObject root)
+    {
+        Vector2 top = root.transform.position + new Vector3(0, 0.8f, 0);
+        foreach (ObjectRotate hazard in root.GetComponentsInChildren<ObjectRotate>())
+        {
+            if (Vector2.Distance(hazard.transform.position, top) < 0.7f) return true;
+        }
+        return false;
     }
 
     static void Boss(StringBuilder s)

@@ -15,20 +15,11 @@ public class SoundManager : MonoBehaviour
         PlaySFX(name, false, 0f, float.MaxValue, float.MaxValue, default(Vector3), null, SoundDuckingSetting.DoNotDuck, 0f, 1f);
     }
 
-    // One source and no mixer: volume, pitch, location and ducking are not used.
+    // One source and no mixer: delay, volume, pitch, location and ducking are not used (callers pass none).
     public static void PlaySFX(string name, bool loop, float delay, float volume, float pitch, Vector3 location,
         Action callback, SoundDuckingSetting ducking, float duckVolume, float duckPitch)
     {
-        AudioClip clip = Resources.Load<AudioClip>(name);
-        if (delay > 0f)
-        {
-            Source();
-            _instance.StartCoroutine(PlayLater(delay, clip, loop, callback));
-        }
-        else
-        {
-            Play(clip, loop, callback);
-        }
+        Play(Resources.Load<AudioClip>(name), loop, callback);
     }
 
     // Plays the clip unless muted; onEnd runs when a non-looping clip has played its length.
@@ -56,12 +47,6 @@ public class SoundManager : MonoBehaviour
     public static void Mute(bool mute)
     {
         Source().mute = mute;
-    }
-
-    static IEnumerator PlayLater(float delay, AudioClip clip, bool loop, Action callback)
-    {
-        yield return new WaitForSeconds(delay);
-        Play(clip, loop, callback);
     }
 
     static IEnumerator CallAfter(float seconds, Action action)

@@ -176,6 +176,17 @@ namespace UnityEngine
             return found.ToArray();
         }
 
+        /// <summary>The active children's too (the example's screen reads turning hazards so).</summary>
+        public T[] GetComponentsInChildren<T>()
+        {
+            List<T> found = new List<T>(GetComponents<T>());
+            foreach (Transform child in _transform.children)
+            {
+                if (child.gameObject.activeSelf) found.AddRange(child.gameObject.GetComponentsInChildren<T>());
+            }
+            return found.ToArray();
+        }
+
         public Component GetComponent(Type type)
         {
             foreach (Component c in components)
