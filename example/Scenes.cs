@@ -22,12 +22,13 @@ public static class Scenes
         Object.DontDestroyOnLoad(prefabs);
         built.Clear();
         Resources.builder = BuildAsset;
-        UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => Build(scene.name);
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded -= Build;
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded += Build;
     }
 
-    static void Build(string scene)
+    static void Build(UnityEngine.SceneManagement.Scene scene, UnityEngine.SceneManagement.LoadSceneMode mode)
     {
-        switch (scene)
+        switch (scene.name)
         {
             case "Splash": Make("Splash").AddComponent<Splash>(); break;
             case "Story": Story(); break;
