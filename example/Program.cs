@@ -231,7 +231,8 @@ public class Session
             s.AppendLine("boss shows: " + string.Join(" ", list));
         }
         Transform slots = boss.inputPanel.transform.GetChild(0);
-        if (slots.childCount > 0)
+        // The input slots show while the boss UI plays; a lost battle stops it.
+        if (slots.childCount > 0 && boss.GetComponent<Animator>().enabled)
         {
             List<string> typed = new List<string>();
             for (int i = 0; i < slots.childCount; i++)

@@ -49,6 +49,7 @@ namespace UnityEngine
                 if (a.enabled) a.Advance(Time.deltaTime);
             }
             CallAll("LateUpdate");
+            FlushDestroys();
             RunCoroutines(true);
             FlushDestroys();
             if (pendingScene != null) LoadPendingScene();
@@ -68,6 +69,7 @@ namespace UnityEngine
             suspended = 0;
             Time.Reset();
             Physics2D.Reset();
+            Social.Reset();
             Resources.Reset();
             PlayerPrefs.Reset();
         }

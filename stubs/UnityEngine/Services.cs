@@ -27,6 +27,12 @@ namespace UnityEngine
 
         public static LocalUser localUser = new LocalUser();
 
+        internal static void Reset()
+        {
+            best.Clear();
+            localUser = new LocalUser();
+        }
+
         public static void ReportScore(long score, string board, Action<bool> callback)
         {
             if (!best.TryGetValue(board, out long old) || score > old) best[board] = score;
