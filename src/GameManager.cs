@@ -15,6 +15,7 @@ public class GameManager : Singleton<GameManager>
     public int coinGetInThisTimes;
 
     private int score;
+    private bool isGameOver;
 
     void Awake ()
     {
@@ -52,6 +53,11 @@ public class GameManager : Singleton<GameManager>
     void AddCoin(CollectCoinEvent _event)
     {
         coinGetInThisTimes++;
+        // A coin whose collect animation ends after the run is saved with the run's coins.
+        if (isGameOver)
+        {
+            SaveData.AddCoin(1);
+        }
     }
 
     /// <summary>
@@ -60,6 +66,7 @@ public class GameManager : Singleton<GameManager>
     void GameOver(GameOverEvent _event)
     {
         EventManager.Instance.RemoveListener<GameOverEvent>(GameOver);
+        isGameOver = true;
         SaveData.AddCoin(coinGetInThisTimes);
         Singleton<AdManager>.Instance.AddDeadTime();
         Singleton<AdManager>.Instance.ShowInterstitialAds();
