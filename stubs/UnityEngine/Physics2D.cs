@@ -52,7 +52,6 @@ namespace UnityEngine
     public class Collision2D
     {
         public GameObject gameObject;
-        public Collider2D collider;
     }
 
     public static class Physics2D
@@ -131,14 +130,14 @@ namespace UnityEngine
                 }
                 else
                 {
-                    a.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = b.gameObject, collider = b });
-                    if (a && b) b.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = a.gameObject, collider = a });
+                    a.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = b.gameObject });
+                    if (a && b) b.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = a.gameObject });
                 }
             }
             else if (!overlap && touching.Remove(key) && !trigger)
             {
-                a.gameObject.SendMessage("OnCollisionExit2D", new Collision2D { gameObject = b.gameObject, collider = b });
-                if (a && b) b.gameObject.SendMessage("OnCollisionExit2D", new Collision2D { gameObject = a.gameObject, collider = a });
+                a.gameObject.SendMessage("OnCollisionExit2D", new Collision2D { gameObject = b.gameObject });
+                if (a && b) b.gameObject.SendMessage("OnCollisionExit2D", new Collision2D { gameObject = a.gameObject });
             }
         }
 
