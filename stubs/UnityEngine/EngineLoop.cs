@@ -284,7 +284,6 @@ namespace UnityEngine
                 if (c.waitFor is WaitForEndOfFrame) ready = endOfFrame;
                 else if (endOfFrame) ready = false;
                 else if (c.waitFor is WaitForSeconds) ready = Time.timeAsDouble >= c.resumeAt - 1e-6;
-                else if (c.waitFor is Coroutine inner) ready = inner.done;
                 else ready = c.frame < frame;
                 if (ready) Advance(c);
             }

@@ -187,15 +187,6 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in components)
-            {
-                if (type.IsInstanceOfType(c) && !c.destroyed) return c;
-            }
-            return null;
-        }
-
         /// <summary>Calls the named method on every script of this object (animation events and taps use it).</summary>
         public void SendMessage(string methodName, object value = null)
         {
@@ -224,11 +215,6 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             return _gameObject.GetComponent<T>();
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return _gameObject.GetComponent(type);
         }
     }
 
