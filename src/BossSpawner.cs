@@ -12,7 +12,7 @@ public class BossSpawner : MonoBehaviour
 
     private CollisionSystem _collision;
     /// <summary>
-    /// Destroys itself when a used boss bubble is disabled, so a reused bubble has no count.
+    /// Destroys itself when a used boss bubble is disabled; OnEnable gives a reused bubble a new one.
     /// </summary>
     private BlockAutoDestroy _autoDestroy;
     private bool isInBattle = false;
@@ -30,6 +30,19 @@ public class BossSpawner : MonoBehaviour
         }
         EventManager.Instance.AddListener<BeginBossBattle>(BeginBattle);
         EventManager.Instance.AddListener<ClickButtonEvent>(CheckInput);
+    }
+
+    /// <summary>
+    /// A boss bubble back from the pool gets its own count, as on its first use.
+    /// </summary>
+    void OnEnable()
+    {
+        if (_collision && !GetComponent<BlockAutoDestroy>())
+        {
+            _autoDestroy = gameObject.AddComponent<BlockAutoDestroy>();
+            _autoDestroy.coutingMode = true;
+            _autoDestroy.TimeOverEvent += TimeOver;
+        }
     }
 
     void JoinBattle()
@@ -58,6 +71,7 @@ public class BossSpawner : MonoBehaviour
         {
             _autoDestroy.StopCouting();
             _autoDestroy.AutoDestroy();
+            FindObjectOfType<UIProgressBar>().UpdateProgressbar(_autoDestroy);
         }
     }
 

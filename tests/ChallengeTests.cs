@@ -114,20 +114,30 @@ public class ChallengeTests : GameTest
         Assert.True(GameOverShown());
     }
 
-    [Theory]
-    [InlineData("right")]
-    [InlineData("wrong")]
-    [InlineData("late")]
-    public void BossBattleWantsTheShownListTypedInTime(string typing)
+    /// <summary>Lands on the boss bubble, reads the list it shows and waits for the input slots.</summary>
+    string[] JoinBossBattle()
     {
-        BringNext(PoolID.BlockBoss);
         JumpRight();
         string show = Run("wait 1.6", "show");
         Assert.Contains("(Piggy nude)", show);
         string[] list = show.Split("boss shows: ")[1].Split('\n')[0].Split(' ');
         Assert.Equal(4, list.Length);
         Assert.True(WaitUntil(() => Run("show").Contains("type the list: _ _ _ _"), 5));
-        if (typing == "right")
+        // The count restarts when input begins, and the bar with it.
+        Assert.Contains("bubble time: 1.00", Run("wait 0.02", "show"));
+        return list;
+    }
+
+    [Theory]
+    [InlineData("right")]
+    [InlineData("wrong")]
+    [InlineData("late")]
+    [InlineData("late on the bubble reused from the pool")]
+    public void BossBattleWantsTheShownListTypedInTime(string typing)
+    {
+        Block boss = BringNext(PoolID.BlockBoss);
+        string[] list = JoinBossBattle();
+        if (typing == "right" || typing.EndsWith("pool"))
         {
             foreach (string letter in list) Run("click " + letter);
             Assert.Contains("(Piggy suit)", Run("wait 0.6", "show"));
@@ -135,7 +145,12 @@ public class ChallengeTests : GameTest
             JumpRight();
             Assert.Equal(7, GameManager.Instance.GetScore());
             Assert.False(Dead());
-            return;
+            if (typing == "right") return;
+            Run("wait 1");
+            BlockManager.Instance.SpawnChallange(PoolID.BlockBoss);
+            while (!BlockManager.Instance.GetNextBlock().isHasWizard) JumpRight();
+            Assert.Same(boss, BlockManager.Instance.GetNextBlock());
+            list = JoinBossBattle();
         }
         if (typing == "wrong")
         {
