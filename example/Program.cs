@@ -74,18 +74,19 @@ public class Session
 
     string Click(string name)
     {
+        EngineLoop.RunStarts();
         foreach (Button b in Find<Button>())
         {
             if (b.name != name) continue;
             if (!b.interactable) return name + " can't be tapped now\n";
-            b.onClick.Invoke();
+            Handle(b.onClick.Invoke);
             EngineLoop.Step();
             return string.Empty;
         }
         foreach (Toggle t in Find<Toggle>())
         {
             if (t.name != name) continue;
-            t.isOn = !t.isOn;
+            Handle(() => t.isOn = !t.isOn);
             EngineLoop.Step();
             return string.Empty;
         }
@@ -97,7 +98,7 @@ public class Session
             {
                 // The scroll snaps to that page and tells the shop, as its page-change event does.
                 Object.FindObjectOfType<UnityEngine.UI.Extensions.HorizontalScrollSnap>()._currentPage = page;
-                shop.OnPageChange();
+                Handle(shop.OnPageChange);
                 EngineLoop.Step();
                 return string.Empty;
             }
@@ -107,6 +108,7 @@ public class Session
 
     string TapObject(string name)
     {
+        EngineLoop.RunStarts();
         foreach (Collider2D c in Find<Collider2D>())
         {
             if (c.name != name || !c.enabled) continue;
@@ -115,6 +117,19 @@ public class Session
             return string.Empty;
         }
         return "nothing to tap named " + name + "\n";
+    }
+
+    /// <summary>Runs what a tap calls; an exception is logged and the game goes on, as in the engine.</summary>
+    static void Handle(Action tap)
+    {
+        try
+        {
+            tap();
+        }
+        catch (Exception e)
+        {
+            EngineLoop.Report(e);
+        }
     }
 
     static List<T> Find<T>() where T : Object
@@ -153,6 +168,11 @@ public class Session
             if (c.enabled && (c.GetComponent<UISplashScene>() != null || c.GetComponent<FlyPigAfterDead>() != null)) taps.Add(c.name);
         }
         if (taps.Count > 0) s.AppendLine("tap: " + string.Join(", ", taps));
+        foreach (GameObject go in Find<GameObject>())
+        {
+            if (go.name == "HintX" || go.name == "HintO") s.AppendLine("hint: tap " + go.name.Substring(4));
+            if (go.name == "ShopNotify") s.AppendLine("shop notice: enough coins to unlock a character");
+        }
         Bubbles(s);
         Boss(s);
         Player pig = Object.FindObjectOfType<Player>();

@@ -262,6 +262,8 @@ public static class Scenes
         UIMainGame uiMain = mainUi.AddComponent<UIMainGame>();
         Button shop = Tap("Shop", mainUi, uiMain.OpenShop);
         Anim(shop.gameObject);
+        // The HideShop clip takes the shop button off the screen.
+        mainUi.GetComponent<Animator>().events.Add(new Animator.Event { state = "HideShop", time = 0.2f, hides = shop.gameObject });
         shop.gameObject.AddComponent<ShopButton>().unlockNotifyIcon = Ui("ShopNotify", shop.gameObject, false);
 
         Pause(canvas);
@@ -356,12 +358,16 @@ public static class Scenes
     static GameObject GameOverScreen(GameObject canvas)
     {
         GameObject screen = Ui("GameOver", canvas, false);
+        // The milestone panel starts first: it reads the old best and the saved characters before UIGameOver uses them.
+        GameObject milestones = Ui("Milestones", screen);
+        ArchivermentScorePanel panel = milestones.AddComponent<ArchivermentScorePanel>();
         UIGameOver ui = screen.AddComponent<UIGameOver>();
         ui._score = Label("RunScore", screen);
         ui._highScore = Label("Best", screen);
         ui._coin = Label("TotalCoins", screen);
         ui.textRemain = Label("CoinsNeededLabel", screen, "Coins needed to unlock:").gameObject;
         ui.textCountCoin = Label("CoinsNeeded", ui.textRemain).gameObject;
+        ui.textRemain.SetActive(false);
         ui.btnUnlock = Tap("Unlock", screen, ui.UnlockChar).gameObject;
         ui.watchVideoGiftPanel = Ui("GiftPanel", screen, false);
         Tap("Gift", ui.watchVideoGiftPanel, ui.ShowGiftVideo);
@@ -372,8 +378,6 @@ public static class Scenes
         Tap("Replay", screen, ui.ReplayGame);
         Tap("Leaderboard", screen, ui.ShowLeaderBoard);
 
-        GameObject milestones = Ui("Milestones", screen);
-        ArchivermentScorePanel panel = milestones.AddComponent<ArchivermentScorePanel>();
         panel.slider = Ui("HighSlider", milestones).AddComponent<Slider>();
         panel.slider.maxValue = 500;
         panel.mileStone100 = Milestone(milestones, 100);

@@ -11,21 +11,34 @@ public class GameOverTests : GameTest
     }
 
     [Theory]
-    [InlineData(150)]
-    [InlineData(30)]
-    public void GameOverOffersUnlockWithEnoughCoinsElseShowsCoinsNeeded(int coins)
+    [InlineData(150, false)]
+    [InlineData(30, false)]
+    [InlineData(150, true)]
+    public void GameOverOffersUnlockWithEnoughCoinsElseShowsCoinsNeeded(int coins, bool allBought)
     {
         Start("MainGame");
+        CharacterData data = Resources.Load<CharacterData>("Datas/DataChar");
+        if (allBought)
+        {
+            data.list.ForEach(c => c.isUnlock = true);
+            data.SaveData(data);
+            Start("MainGame");
+        }
         SaveData.SaveCoin(coins);
-        int cost = Resources.Load<CharacterData>("Datas/DataChar").Cost;
-        string screen = Die();
+        int cost = data.Cost;
+        bool offered = coins >= cost && !allBought;
+        JumpWrong();
+        while (!GameManager.Instance.gameOverScreen.activeSelf) Run("wait 0.02");
+        // A tap on the frame the screen shows comes after its Start has hidden what isn't offered.
+        if (!offered) Assert.Equal("no button named Unlock\n", Run("click Unlock"));
+        string screen = Run("wait 0.1", "show");
         Assert.Contains("TotalCoins: " + coins, screen);
-        Assert.Equal(coins >= cost, screen.Contains(" Unlock,"));
-        Assert.Equal(coins < cost, screen.Contains("CoinsNeeded: " + (cost - coins)));
+        Assert.Equal(offered, screen.Contains(" Unlock,"));
+        Assert.Equal(coins < cost && !allBought, screen.Contains("CoinsNeeded: " + (cost - coins)));
         // A run without coins: its reward shows 0 and no x2 offer.
         Assert.Contains("RunCoins: 0", screen);
         Assert.DoesNotContain("WatchX2", screen);
-        if (coins >= cost)
+        if (offered)
         {
             Assert.Contains("scene: SceneUnlock", Run("click Unlock", "wait 0.1", "show"));
         }
@@ -38,6 +51,11 @@ public class GameOverTests : GameTest
         Run("tap TitleBubble", "wait 1");
         for (int i = 0; i < 3; i++) JumpRight();
         string screen = Die();
+        // The milestone slider runs from the old best up to the new one.
+        Slider slider = Object.FindObjectOfType<ArchivermentScorePanel>().slider;
+        Assert.InRange(slider.value, 1, 3);
+        Run("wait 1");
+        Assert.Equal(4, slider.value);
         Assert.Contains("leaderboard: reported 4 to " + GPGSIds.leaderboard_prince_ranking, screen);
         Assert.Contains("Best: 4", screen);
         Assert.Equal(4, SaveData.GetHigh());

@@ -71,6 +71,8 @@ public class RunTests : GameTest
             Assert.Equal(6, Blocks._blockList.Count);
             Vector3 arrow = Blocks.arrow.transform.position;
             Assert.Equal(Blocks.GetNextBlockPos() + new Vector3(0, 0.8f, 0), arrow);
+            // The pig rests right on top of its bubble (radii 0.3 + 0.5), not a little higher after each landing.
+            Assert.Equal(0.8f, Object.FindObjectOfType<Player>().transform.position.y, 5);
             if (i == 1) Assert.False(left.activeSelf);
             back |= Blocks._blockList.Contains(left);
         }
@@ -159,9 +161,8 @@ public class RunTests : GameTest
             if (run <= 3)
             {
                 JumpRight();
-                bool o = Blocks.GetNextBlock()._type == BlockType.Otype;
-                Assert.Equal(o, tutorial.tutorialO.activeSelf);
-                Assert.Equal(!o, tutorial.tutorialX.activeSelf);
+                string hint = Blocks.GetNextBlock()._type == BlockType.Otype ? "O" : "X";
+                Assert.Equal(new[] { "hint: tap " + hint }, Run("show").Split('\n').Where(line => line.StartsWith("hint")));
             }
             JumpWrong();
             Run("wait 2.5", "click Replay");
@@ -203,6 +204,7 @@ public class RunTests : GameTest
         Assert.Equal(4, got.Last());
         JumpRight();
         Assert.Equal("HideShop", Object.FindObjectOfType<UIMainGame>().GetComponent<Animator>().currentState);
+        Assert.DoesNotContain("Shop", Run("show"));
         JumpRight();
         Assert.Equal(2, GameManager.Instance.GetScore());
     }

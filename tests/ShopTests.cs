@@ -40,8 +40,7 @@ public class ShopTests : GameTest
     [InlineData(100, true)]
     public void ShopButtonNotifiesAndShopOffersUnlockFromHundredCoins(int coins, bool enough)
     {
-        Open("MainGame", coins);
-        Assert.Equal(enough, Object.FindObjectOfType<ShopButton>().unlockNotifyIcon.activeSelf);
+        Assert.Equal(enough, Open("MainGame", coins).Contains("shop notice"));
         Run("click Shop", "wait 0.1");
         Assert.Equal("Shop", Scene());
         UIShop shop = Object.FindObjectOfType<UIShop>();
@@ -75,6 +74,12 @@ public class ShopTests : GameTest
         Assert.Contains("ComingSoon: More characters coming soon!", shown);
         Assert.DoesNotContain("Unlock", shown);
         Assert.DoesNotContain("Buy", shown);
+        // With nothing left, SceneUnlock's Unlock throws in the game's code: the example logs it and goes on.
+        Start("SceneUnlock");
+        Run("wait 0.1", "click Unlock");
+        Assert.IsType<System.ArgumentOutOfRangeException>(Assert.Single(EngineLoop.Errors));
+        EngineLoop.Errors.Clear();
+        Assert.Contains("scene: SceneUnlock", Run("wait 0.1", "show"));
     }
 
     [Fact]

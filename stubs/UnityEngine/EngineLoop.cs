@@ -30,15 +30,7 @@ namespace UnityEngine
         {
             frame++;
             Time.Advance(FrameTime);
-            foreach (MonoBehaviour b in behaviours.ToArray())
-            {
-                if (b.live && !b.started && !b.destroyed)
-                {
-                    b.started = true;
-                    Call(b, "Start");
-                    Call(b, "OnApplicationFocus", true);
-                }
-            }
+            RunStarts();
             CallAll("FixedUpdate");
             Physics2D.Step(FrameTime * Time.timeScale);
             CallAll("Update");
@@ -53,6 +45,20 @@ namespace UnityEngine
             RunCoroutines(true);
             FlushDestroys();
             if (pendingScene != null) LoadPendingScene();
+        }
+
+        /// <summary>Runs Start of the scripts that have not started yet, as the engine does before it handles input.</summary>
+        public static void RunStarts()
+        {
+            foreach (MonoBehaviour b in behaviours.ToArray())
+            {
+                if (b.live && !b.started && !b.destroyed)
+                {
+                    b.started = true;
+                    Call(b, "Start");
+                    Call(b, "OnApplicationFocus", true);
+                }
+            }
         }
 
         /// <summary>Removes every object, timer and cached asset: a fresh start for a test.</summary>
@@ -223,7 +229,7 @@ namespace UnityEngine
             }
         }
 
-        internal static void Report(Exception e)
+        public static void Report(Exception e)
         {
             Errors.Add(e);
             Console.Error.WriteLine("error: " + e);

@@ -109,8 +109,18 @@ namespace UnityEngine
                 foreach (Collider2D other in colliders)
                 {
                     if (other.isTrigger || other.gameObject == body.gameObject || !Overlap(own, other, 0)) continue;
-                    // Rests on what it fell onto.
-                    t.position = new Vector3(t.position.x, before.y, before.z);
+                    // Rests on top of what it fell onto, pushed out of it if it was already inside: the lowest
+                    // height that doesn't overlap it.
+                    float top = before.y, bottom = t.position.y;
+                    t.position = new Vector3(t.position.x, top, before.z);
+                    if (Overlap(own, other, 0)) top += Center(other).y + Reach(other) + Reach(own) - Center(own).y + 0.001f;
+                    for (int i = 0; i < 24; i++)
+                    {
+                        t.position = new Vector3(t.position.x, (top + bottom) / 2, before.z);
+                        if (Overlap(own, other, 0)) bottom = t.position.y;
+                        else top = t.position.y;
+                    }
+                    t.position = new Vector3(t.position.x, top, before.z);
                     body.velocity.y = 0;
                     return;
                 }
@@ -169,6 +179,12 @@ namespace UnityEngine
         {
             Vector3 s = c.transform.lossyScale;
             return c.radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y));
+        }
+
+        /// <summary>How far the collider reaches above or below its centre.</summary>
+        static float Reach(Collider2D c)
+        {
+            return c is CircleCollider2D circle ? Radius(circle) : Half((BoxCollider2D)c).y;
         }
 
         static Vector2 Half(BoxCollider2D b)

@@ -99,13 +99,14 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        /// <summary>A method called on this object when a state has played for a time (set by the scene).</summary>
+        /// <summary>A method called on this object, or an object the clip hides, when a state has played for a time (set by the scene).</summary>
         [Serializable]
         public class Event
         {
             public string state;
             public float time;
             public string method;
+            public GameObject hides;
         }
 
         public List<Event> events = new List<Event>();
@@ -135,7 +136,9 @@ namespace UnityEngine
             string state = currentState;
             foreach (Event e in events.ToArray())
             {
-                if (e.state == state && before < e.time && stateTime >= e.time && currentState == state) gameObject.SendMessage(e.method);
+                if (e.state != state || before >= e.time || stateTime < e.time || currentState != state) continue;
+                if (e.hides != null) e.hides.SetActive(false);
+                else gameObject.SendMessage(e.method);
             }
         }
     }
