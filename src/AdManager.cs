@@ -45,8 +45,8 @@ public class AdManager : Singleton<AdManager>, IRewardedVideoAdListener {
     }
 
     /// <summary>
-    /// The reward is granted here, on the main thread, once per close; the flag is cleared
-    /// afterwards so it pays out only once.
+    /// The reward is granted here, on the main thread, once per video watched to the end; the flag
+    /// is cleared afterwards so it pays out only once.
     /// </summary>
     void Update() {
         if (RewardedVideoClosed)
@@ -207,8 +207,7 @@ public class AdManager : Singleton<AdManager>, IRewardedVideoAdListener {
         Debug.Log("video load");
     }
     /// <summary>
-    /// The panel that matches the last requested reward type is hidden; with no earlier request the
-    /// panel field is still null.
+    /// The panel that matches the last requested reward type is hidden, if one was requested.
     /// </summary>
     public void onRewardedVideoFailedToLoad() {
        Debug.Log("fail load");
@@ -216,11 +215,11 @@ public class AdManager : Singleton<AdManager>, IRewardedVideoAdListener {
 
         if (rewardType == RewardAdsType.x2Coin)
         {
-            x2Panel.SetActive(false);
+            if (x2Panel != null) x2Panel.SetActive(false);
         }
         else
         {
-            giftPanel.SetActive(false);
+            if (giftPanel != null) giftPanel.SetActive(false);
         }
     }
     public void onRewardedVideoShown() {
@@ -230,10 +229,10 @@ public class AdManager : Singleton<AdManager>, IRewardedVideoAdListener {
     }
 
     /// <summary>
-    /// Set even when finished is false, so closing early still grants the reward.
+    /// Set only when the video was watched to the end, so closing early grants nothing.
     /// </summary>
     public void onRewardedVideoClosed(bool finished) {
-       RewardedVideoClosed = true;
+       RewardedVideoClosed = finished;
     }
 
     #endregion

@@ -24,6 +24,8 @@ namespace AppodealAds.Unity.Api
         public const int REWARDED_VIDEO = 2;
 
         static int _initialized;
+        // Set by a test: the player closes a rewarded video before its end.
+        public static bool closeEarly;
         static IRewardedVideoAdListener _rewardedListener;
 
         // No networks are used here, so there is nothing to turn off.
@@ -47,7 +49,7 @@ namespace AppodealAds.Unity.Api
             return adTypes != 0 && (_initialized & adTypes) == adTypes;
         }
 
-        // Shows the ad at once; a rewarded video is watched to the end.
+        // Shows the ad at once; a rewarded video is watched to the end unless closeEarly is set.
         public static bool show(int adTypes)
         {
             if (adTypes == REWARDED_VIDEO && isLoaded(REWARDED_VIDEO))
@@ -56,8 +58,8 @@ namespace AppodealAds.Unity.Api
                 if (_rewardedListener != null)
                 {
                     _rewardedListener.onRewardedVideoShown();
-                    _rewardedListener.onRewardedVideoFinished(1, "coins");
-                    _rewardedListener.onRewardedVideoClosed(true);
+                    if (!closeEarly) _rewardedListener.onRewardedVideoFinished(1, "coins");
+                    _rewardedListener.onRewardedVideoClosed(!closeEarly);
                 }
                 return true;
             }

@@ -98,8 +98,10 @@ public class GameOverTests : GameTest
         }
     }
 
-    [Fact]
-    public void RunOfMoreThanFiveCoinsOffersX2ThatAddsThemAgain()
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void RunOfMoreThanFiveCoinsOffersX2ThatAddsThemAgain(bool watched)
     {
         Start("MainGame", 42);
         for (int i = 0; i < 40 && GameManager.Instance.coinGetInThisTimes <= 5; i++)
@@ -112,8 +114,10 @@ public class GameOverTests : GameTest
         Assert.Contains("RunCoins: 6", screen);
         Assert.Contains("WatchX2", screen);
         Assert.Equal(6, SaveData.GetCoin());
+        // A video closed before its end pays nothing.
+        AppodealAds.Unity.Api.Appodeal.closeEarly = !watched;
         Assert.Contains("ad: rewarded video shown", Run("click WatchX2", "wait 0.1"));
-        Assert.Equal(12, SaveData.GetCoin());
+        Assert.Equal(watched ? 12 : 6, SaveData.GetCoin());
         Assert.DoesNotContain("WatchX2", Run("show"));
     }
 

@@ -57,6 +57,7 @@ public abstract class GameTest : IDisposable
     public void Dispose()
     {
         UnityEngine.Purchasing.Store.AnswerPaid(false);
+        AppodealAds.Unity.Api.Appodeal.closeEarly = false;
         Exception error = EngineLoop.Errors.Count > 0 ? EngineLoop.Errors[0] : null;
         EngineLoop.Reset();
         if (Directory.Exists(data)) Directory.Delete(data, true);
