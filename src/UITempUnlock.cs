@@ -65,6 +65,8 @@ public class UITempUnlock : MonoBehaviour {
 			mIndex = Random.Range (0, lockedCharacterList.Count);
 
 		}
+		// With nothing left to unlock, the screen only offers Play.
+		if (lockedCharacterList.Count == 0) return;
 
 	
 		lockedCharacterList [mIndex].isUnlock = true;

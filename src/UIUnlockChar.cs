@@ -124,6 +124,11 @@ public class UIUnlockChar : MonoBehaviour {
 			
 			LoadLockedCharList(false);
 			mIndex = Random.Range (0, lockedCharacterList.Count);
+			// With nothing left to unlock, no coins are taken and only Play is offered.
+			if (lockedCharacterList.Count == 0) {
+				playButton.gameObject.SetActive(true);
+				return;
+			}
 			
 			// Subtracts Cost from the coin count read in Start and saves it.
 			_coin -= _chardata.Cost;

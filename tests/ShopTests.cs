@@ -74,12 +74,14 @@ public class ShopTests : GameTest
         Assert.Contains("ComingSoon: More characters coming soon!", shown);
         Assert.DoesNotContain("Unlock", shown);
         Assert.DoesNotContain("Buy", shown);
-        // With nothing left, SceneUnlock's Unlock throws in the game's code: the example logs it and goes on.
+        // With nothing left, the unlock screens take no coins and let the player go on.
         Start("SceneUnlock");
-        Run("wait 0.1", "click Unlock");
-        Assert.IsType<System.ArgumentOutOfRangeException>(Assert.Single(EngineLoop.Errors));
-        EngineLoop.Errors.Clear();
-        Assert.Contains("scene: SceneUnlock", Run("wait 0.1", "show"));
+        Run("wait 0.1", "click Unlock", "wait 2.5", "click Play");
+        Assert.Equal(500, SaveData.GetCoin());
+        Assert.Equal("MainGame", Scene());
+        Start("TempUnlock");
+        Run("wait 0.1", "click Play");
+        Assert.Equal("MainGame", Scene());
     }
 
     [Fact]
