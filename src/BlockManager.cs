@@ -110,8 +110,9 @@ public class BlockManager : Singleton<BlockManager> {
         }
 
         // Only an exact score of 300 triggers this. If the score steps over 300 the speed-up never
-        // fires, and it can fire again for every bubble created while the score stays at 300.
-        if(Singleton<GameManager>.Instance.GetScore() == 300) {
+        // fires, and it can fire again for every bubble created while the score stays at 300. In
+        // endless mode CreateRandomBlock does it instead.
+        if(Singleton<GameManager>.Instance.GetScore() == 300 && !isEndlessStart) {
             // Dividing by 1.5 cuts the alive time to two thirds, for example 3.0 becomes 2.0.
             _timeAliveBlock /= 1.5f;
             StartCoroutine(PlayClockEffect());
@@ -238,7 +239,7 @@ public class BlockManager : Singleton<BlockManager> {
 
 
         // The float roll is 0..101, so when the chances add up to 100 a roll above 100 matches
-        // nothing and no bubble is created at all.
+        // nothing and gives a plain bubble.
         float rdNumer = Random.Range(0.0f, 101.0f);
         float percent = 0;
         // Each entry owns the slice [percent, percent + chance], checked in list order. For
@@ -259,12 +260,13 @@ public class BlockManager : Singleton<BlockManager> {
             if (rdNumer >= percent &&
                 rdNumer <= percent + level._listChallange[i]._chance) {
                 SpawnChallange(level._listChallange[i]._challenge);
-                break;
+                return;
             }
             else {
                 percent += level._listChallange[i]._chance;
             }
         }
+        RandomXO();
     }
 
     public void RandomXO() {

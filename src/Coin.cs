@@ -34,7 +34,8 @@ public class Coin : MonoBehaviour
         _animation.AnimationState.SetAnimation(0, "collect", false);
         SoundManager.PlaySFX("Sound-_Nhat_Coin");
         // The handler is added after the animation is set, so only the collect animation's
-        // completion destroys the coin.
+        // completion destroys the coin; removing it first keeps a second touch from adding it twice.
+        _animation.AnimationState.Complete -= DisableCoin;
         _animation.AnimationState.Complete += DisableCoin;
     }
 

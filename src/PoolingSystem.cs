@@ -109,8 +109,9 @@ public class PoolingSystem : Singleton<PoolingSystem>
 			return null;
 		}
 
-		// A destroyed pooled object compares equal to false, so a fresh copy is made instead of
-		// reusing it.
+		// A destroyed pooled object compares equal to false; it is dropped from the list so the
+		// copies behind it are reused.
+		pool._inActiveList.RemoveAll (go => go == false);
 		if (pool._inActiveList.Count == 0 || pool._inActiveList [0] == false) {
 			GameObject _obj = (GameObject)Instantiate (pool._prefabGameObject, pool._prefabGameObject.transform.position, Quaternion.identity);
 			_obj.transform.SetParent (gameObject.transform);

@@ -117,10 +117,13 @@ public class RunTests : GameTest
         Assert.True(Object.FindObjectOfType<Player>().transform.position.y < 0);
     }
 
-    [Fact]
-    public void BubbleTimeHasAFloorNearTwoAndIsCutAtScore300()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void BubbleTimeHasAFloorNearTwoAndIsCutAtScore300(bool endless)
     {
         Start("MainGame");
+        if (endless) Blocks._blockCount = 1000;
         for (int i = 0; i < 300; i++) EventManager.Instance.QueueEvent(new JumpInBlockEvent(At(1)));
         EngineLoop.Step();
         Assert.Equal(300, GameManager.Instance.GetScore());
@@ -146,6 +149,11 @@ public class RunTests : GameTest
         Assert.Contains("Coins: 1", Run("show"));
         Assert.Equal(1, GameManager.Instance.coinGetInThisTimes);
         Assert.Equal(1, SaveData.GetCoin());
+        // The collected coin is destroyed; a coin put back in the pool after it is still handed out again.
+        GameObject coin = PoolingSystem.Instance.CreateNewObjectInPool(PoolID.Coin);
+        Run("wait 0.2");
+        coin.SetActive(false);
+        Assert.Same(coin, PoolingSystem.Instance.CreateNewObjectInPool(PoolID.Coin));
     }
 
     [Fact]
