@@ -61,14 +61,17 @@ public class ArchivermentScorePanel : MonoBehaviour {
 
         if(score >= 100)
         {
+            isUnlock1 = true;
             UnlockMileStone(mileStone100, !CheckCharUnlocked(characterName1), characterName1);
         }
         if (score >= 300)
         {
+            isUnlock2 = true;
             UnlockMileStone(mileStone300, !CheckCharUnlocked(characterName2), characterName2);
         }
         if (score >= 500)
         {
+            isUnlock3 = true;
             UnlockMileStone(mileStone500, !CheckCharUnlocked(characterName3), characterName3);
         }
 

@@ -90,7 +90,7 @@ public class JumpSystem : MonoBehaviour
                 float x = OCenter.x;
                 float y = OCenter.y;
 
-                float nextX = transform.position.x + _speed * Time.deltaTime;
+                float nextX = Mathf.Min(transform.position.x + _speed * Time.deltaTime, _nextPos.x);
 
                 // Solves (y' - y)^2 = r^2 - (x' - x)^2 for y'. Example: a centre at (1, -0.3) with
                 // r = 1.04 at x' = 1 gives y' = 0.74.

@@ -15,7 +15,7 @@ public class StateMachine : Singleton<StateMachine>
 
 	public void CreateStackState(GameObject mainGameObject)
 	{
-		StackState newStack = new StackState();
+		StackState newStack = mainGameObject.AddComponent<StackState>();
 		newStack.mainGO = mainGameObject;
 		listStack.Add (newStack);
 	}
