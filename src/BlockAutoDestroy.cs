@@ -19,11 +19,11 @@ public class BlockAutoDestroy : MonoBehaviour {
 
 	public bool coutingMode = false;
 
-    public delegate void Explore();
+    public delegate void Explode();
     public delegate void TimeOver();
 
-    public event Explore ExploreBlock;
-    public event Explore TimeOverEvent;
+    public event Explode ExplodeBlock;
+    public event TimeOver TimeOverEvent;
 
     // Use this for initialization
     void Start()
@@ -70,9 +70,9 @@ public class BlockAutoDestroy : MonoBehaviour {
         if (GetComponent<CollisionSystem>().isPlayerOnGround && !coutingMode)
         {
 
-            if (ExploreBlock != null)
+            if (ExplodeBlock != null)
             {
-                ExploreBlock();
+                ExplodeBlock();
 
             }
 

@@ -56,7 +56,7 @@ public class BlockManager : Singleton<BlockManager> {
         _levelDesign = Instantiate<LevelDesign>(Resources.Load<LevelDesign>("Datas/LevelDesign"));
         // This must run before InitBlock and CreateRandomBlock, because both read level block
         // ranges from the reordered list.
-        _levelDesign._levels = SufferLevel();
+        _levelDesign._levels = ShuffleLevel();
         Debug.Log("total : " + _levelDesign._levels.Count);
         InitBlock();
         // Needs at least two bubbles from InitBlock, so _startValue must be 2 or more or indexing
@@ -177,25 +177,25 @@ public class BlockManager : Singleton<BlockManager> {
     /// <summary>
     /// The new order is levels 1 and 2, then shuffled groups. Level 0 of the asset is never used.
     /// </summary>
-    public List<Level> SufferLevel() {
+    public List<Level> ShuffleLevel() {
         List<Level> newLevels = new List<Level>();
         newLevels.Add(_levelDesign._levels[1]);
         newLevels.Add(_levelDesign._levels[2]);
 
         //Tutorial1
-        List<Level> lvs1 = SufferLevelInRange(3, 8);
+        List<Level> lvs1 = ShuffleLevelInRange(3, 8);
         for (int i = 0; i < lvs1.Count; i++) {
             newLevels.Add(lvs1[i]);
         }
 
-        List<Level> tutorial2 = SufferLevelInRange(11, 9);
+        List<Level> tutorial2 = ShuffleLevelInRange(11, 9);
         for (int i = 0; i < tutorial2.Count; i++) {
             newLevels.Add(tutorial2[i]);
         }
 
         // GetRange takes (index, count), so this means 12 levels starting at index 20. The earlier
         // calls mean 8 starting at 3 and 9 starting at 11.
-        List<Level> lvs2 = SufferLevelInRange(20, 12);
+        List<Level> lvs2 = ShuffleLevelInRange(20, 12);
         for (int i = 0; i < lvs2.Count; i++) {
             newLevels.Add(lvs2[i]);
         }
@@ -204,11 +204,10 @@ public class BlockManager : Singleton<BlockManager> {
     }
 
     /// <summary>
-    /// The second parameter is passed to GetRange as a count, not an end index. It returns the
-    /// range in random order using repeated random removal.
+    /// Returns count levels from start in random order, using repeated random removal.
     /// </summary>
-    public List<Level> SufferLevelInRange(int start, int end) {
-        List<Level> lvs = _levelDesign._levels.GetRange(start, end);
+    public List<Level> ShuffleLevelInRange(int start, int count) {
+        List<Level> lvs = _levelDesign._levels.GetRange(start, count);
         List<Level> newLevels = new List<Level>();
 
         while (lvs.Count > 0) {

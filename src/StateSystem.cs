@@ -32,7 +32,7 @@ public class StateSystem : MonoBehaviour {
         
         // nếu true thì sẽ chạy hiệu ứng pop
         if (_autoDestroySystem) {
-            _autoDestroySystem.ExploreBlock += BustAnimation;
+            _autoDestroySystem.ExplodeBlock += BustAnimation;
             
         }
     }

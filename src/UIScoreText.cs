@@ -11,11 +11,11 @@ public class UIScoreText : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        EventManager.Instance.AddListener<JumpInBlockEvent>(UpdateCoinText);
+        EventManager.Instance.AddListener<JumpInBlockEvent>(UpdateScoreText);
         _scoreText = GetComponent<Text>();
 	}
 
-    private void UpdateCoinText(JumpInBlockEvent _event)
+    private void UpdateScoreText(JumpInBlockEvent _event)
     {
         _score++;
         _scoreText.text = string.Empty+ _score ;
