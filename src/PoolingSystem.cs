@@ -48,7 +48,7 @@ public class PoolingSystem : Singleton<PoolingSystem>
 		for (int i = 0; i < poolObject._startValue; i++) {
 			// Each copy is parented under the pool and switched off before being listed as
 			// inactive.
-			GameObject obj = (GameObject)Instantiate (poolObject._prefabGameObject, poolObject._prefabGameObject.transform.position, Quaternion.identity);
+			GameObject obj = Instantiate (poolObject._prefabGameObject, poolObject._prefabGameObject.transform.position, Quaternion.identity);
 			obj.transform.SetParent (gameObject.transform);
 			AddHelperPool (obj);
 			obj.GetComponent<HelpPoolObject>().Type = poolObject.ID;
@@ -113,7 +113,7 @@ public class PoolingSystem : Singleton<PoolingSystem>
 		// copies behind it are reused.
 		pool._inActiveList.RemoveAll (go => go == false);
 		if (pool._inActiveList.Count == 0 || pool._inActiveList [0] == false) {
-			GameObject _obj = (GameObject)Instantiate (pool._prefabGameObject, pool._prefabGameObject.transform.position, Quaternion.identity);
+			GameObject _obj = Instantiate (pool._prefabGameObject, pool._prefabGameObject.transform.position, Quaternion.identity);
 			_obj.transform.SetParent (gameObject.transform);
 			AddHelperPool (_obj);
 			_obj.GetComponent<HelpPoolObject> ().Type = type;

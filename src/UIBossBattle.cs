@@ -152,7 +152,7 @@ public class UIBossBattle : MonoBehaviour {
     {
         for(int i = 0; i < _listType.Count; i++)
         {
-            GameObject _image = (GameObject)Instantiate(image);
+            GameObject _image = Instantiate(image);
 
             if (_listType[i] == BlockType.Otype)
             {
@@ -210,7 +210,7 @@ public class UIBossBattle : MonoBehaviour {
     {
         for(int i = 0; i < listType.Count; i++)
         {
-            GameObject inputSlot = (GameObject)Instantiate(slotGo);
+            GameObject inputSlot = Instantiate(slotGo);
 
             inputSlot.transform.SetParent(inputPanel.transform.GetChild(0));
             inputSlot.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);

@@ -67,9 +67,9 @@ namespace UnityEngine
             return Cloner.Clone(original, null);
         }
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            return Cloner.Clone(original, position);
+            return (T)Cloner.Clone(original, position);
         }
 
         public static T Instantiate<T>(T original) where T : Object
