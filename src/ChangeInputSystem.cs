@@ -28,8 +28,8 @@ public class ChangeInputSystem : MonoBehaviour
     /// so the first roll gets replaced.
     /// </summary>
     void OnEnable() {
-        int rd2 = Random.Range(0, 100);
-        if (rd2 <= 50) {
+        int rd = Random.Range(0, 100);
+        if (rd <= 50) {
             GetComponent<Block>()._type = BlockType.Otype;
             GetComponent<Spine.Unity.SkeletonAnimation>().state.SetAnimation(0, "bubble-o idle", true);
         }

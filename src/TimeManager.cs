@@ -31,7 +31,7 @@ public class TimeManager : Singleton<TimeManager>
 
     public void StopTime()
     {
-        startTime = !true;
+        startTime = false;
     }
 
     public int GetTime()

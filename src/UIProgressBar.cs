@@ -114,8 +114,7 @@ public class UIProgressBar : MonoBehaviour
         if(isGameover)return;
         // The 0.07 offset starts the tint slightly toward red: at full fill the lerp factor is
         // 0.07, and it reaches pure red at 0.07 fill.
-        Color tempColor = Color.Lerp(originColor, Color.red, 1 - percent + 0.07f);
-        mask.color = tempColor;
+        mask.color = Color.Lerp(originColor, Color.red, 1 - percent + 0.07f);
     }
 
     /// <summary>

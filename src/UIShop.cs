@@ -118,11 +118,11 @@ public class UIShop : MonoBehaviour {
 		for (int i = 0; i < _charList.Count; i++) {
 			_content.transform.GetChild (i).GetChild (0).transform.localScale = new Vector3 (1f, 1f, 1f);
 		}
-		var s = _scroll._currentPage;
-		_content.transform.GetChild (s).GetChild (0).localScale = new Vector3 (1.2f, 1.2f, 1f);
+		var page = _scroll._currentPage;
+		_content.transform.GetChild (page).GetChild (0).localScale = new Vector3 (1.2f, 1.2f, 1f);
 		_scroll.UpdateLayout ();
 
-		_costtext.text = string.Empty + _charList [s].name;
+		_costtext.text = string.Empty + _charList [page].name;
 
 	}
 
@@ -132,18 +132,17 @@ public class UIShop : MonoBehaviour {
 	/// </summary>
 	public void OnPageChange ()
 	{
-		var e = _scroll._currentPage;
-		GameObject[] go = _scroll.ChildObjects;
+		var page = _scroll._currentPage;
 
 		for (int i = 0; i < _charList.Count; i++) {
 			_content.transform.GetChild (i).GetChild (0).transform.localScale = new Vector3 (1f, 1f, 1f);
 		}
-		_content.transform.GetChild (e).GetChild (0).localScale = new Vector3 (1.2f, 1.2f, 1f);
+		_content.transform.GetChild (page).GetChild (0).localScale = new Vector3 (1.2f, 1.2f, 1f);
 
-		if (_charList [e].isUnlock) {
-			_costtext.text = string.Empty + _charList [e].name;
+		if (_charList [page].isUnlock) {
+			_costtext.text = string.Empty + _charList [page].name;
 			
-			SaveData.SaveSelectedCharacter (_charList [e].name);
+			SaveData.SaveSelectedCharacter (_charList [page].name);
 		} else {
 			_costtext.text = "???";
 		}

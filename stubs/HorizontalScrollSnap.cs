@@ -1,7 +1,5 @@
 // Stand-in for HorizontalScrollSnap of the Unity UI Extensions package: a paged horizontal
 // scroll whose pages are the children of its content.
-using System.Collections.Generic;
-
 namespace UnityEngine.UI.Extensions
 {
     public class HorizontalScrollSnap : MonoBehaviour
@@ -12,9 +10,6 @@ namespace UnityEngine.UI.Extensions
         // The page in view.
         public int _currentPage;
 
-        // The pages, as of the last UpdateLayout.
-        public GameObject[] ChildObjects = new GameObject[0];
-
         // Puts the page last under content.
         public void AddChild(GameObject page)
         {
@@ -22,16 +17,9 @@ namespace UnityEngine.UI.Extensions
             UpdateLayout();
         }
 
-        // Reads the pages again from content's children.
+        // Pages have no screen positions here, so there is nothing to lay out.
         public void UpdateLayout()
         {
-            List<GameObject> pages = new List<GameObject>();
-            Transform holder = content.transform;
-            for (int i = 0; i < holder.childCount; i++)
-            {
-                pages.Add(holder.GetChild(i).gameObject);
-            }
-            ChildObjects = pages.ToArray();
         }
     }
 }
